@@ -1,0 +1,10 @@
+using UnityEngine;
+public class ClearGarbageTile : MonoBehaviour
+{
+    
+        void OnCollisionEnter(Collision Col)
+        {
+            Destroy(Col.gameObject);
+        }
+    
+}
