@@ -103,6 +103,7 @@ public class MainSceneUI : MonoBehaviour
     // Which Phase
     public void ShoWhichPhase(int _whichphase)
     {
+        CurrentPhase = _whichphase;
         switch (_whichphase)
         {
             case 1:
