@@ -72,7 +72,7 @@ public static class Application
         {
             foreach (MonoBehaviour b in o.GetComponents<MonoBehaviour>())
             {
-                if (b.isActiveAndEnabled && (message != "Start" || !b.started))
+                if (b.isActiveAndEnabled && (message == "Start") != b.started)
                 {
                     b.started = true;
                     b.Send(message, null);
