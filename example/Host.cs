@@ -61,7 +61,7 @@ public static class Host
                 Input.pressed = Enum.Parse<KeyCode>(w[1]);
                 break;
             case "wait":
-                for (float t = 0; t < Number(w[1]); t += 1f / 64)
+                for (float t = 0, end = Number(w[1]); t < end; t += 1f / 64)
                 {
                     Step();
                 }
