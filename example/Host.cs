@@ -260,6 +260,7 @@ public static class Host
         for (int i = 0; i < 20; i++)
         {
             GameObject track = new GameObject("Track" + (i + 1));
+            // Out of the scene, and so are the children it is given: see Transform.parent.
             GameObject.scene.Remove(track);
             Box("Ground", track, "Ground", new Vector3(0, -0.5f, 450), new Vector3(40, 1, 1000));
             Box("EndingPoint", track, "EndingPoint", new Vector3(0, 0, 900), one);
