@@ -78,10 +78,6 @@ public class GameObject : Object
         scene.Add(this);
     }
 
-    public GameObject gameObject
-    {
-        get { return this; }
-    }
     public bool activeInHierarchy
     {
         get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

@@ -22,7 +22,7 @@ public class HorsesPoints : MonoBehaviour
         {
             agent.speed = 0;
             GetComponent<Animator>().SetBool("Idle", true);
-            agent.SetDestination(GameObject.FindGameObjectWithTag("EndingPoint").gameObject.transform.position);
+            agent.SetDestination(GameObject.FindGameObjectWithTag("EndingPoint").transform.position);
             col.gameObject.SetActive(false);
         }
         else if (col.gameObject.CompareTag("EndingPoint"))
