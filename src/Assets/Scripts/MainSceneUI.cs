@@ -87,7 +87,7 @@ public class MainSceneUI : MonoBehaviour
             if (GameManager.Instance.GetLevel(i))
             {
                 LevelButtons[i].transform.GetChild(0).gameObject.SetActive(false);
-                LevelButtons[i].GetComponent<Button>().enabled = true;
+                LevelButtons[i].enabled = true;
 
             }
 
