@@ -20,7 +20,6 @@ public class RayCssting : MonoBehaviour {
         {
             Ray newray = new Ray(transform.position, Vector3.down);
             RaycastHit hit;
-            Vector3 endPosition = transform.position + (laserMaxLength* Vector3.down);
             if (Physics.Raycast(newray, out hit, laserMaxLength) && hit.transform.gameObject.CompareTag("Ground")) {
                 time = 0;
                
