@@ -167,9 +167,9 @@ public class PlayModeSceneUi : MonoBehaviour
 
     }
     //Main Menu
-    public void MainMenu(bool _temp)
+    public void MainMenu(bool _toNextLevel)
     {
-        if (_temp)
+        if (_toNextLevel)
         {
             GameManager.Instance.UnlockLevel(GameManager.Instance.GetWhichLevel() + 1, true);
             GameManager.Instance.SetWhichLevel(GameManager.Instance.GetWhichLevel() + 1);
