@@ -231,10 +231,10 @@ public class MainSceneUI : MonoBehaviour
         GameManager.Instance.SetWhichLevel(_WhichLevel-1);
         LoadingPanel.SetActive(true);
 
-        StartCoroutine(Loadding());
+        StartCoroutine(Loading());
     }
 
-    IEnumerator Loadding()
+    IEnumerator Loading()
     {
         LoadingPanel.SetActive(true);
         AdsScript.RemoveBottomRightNativeAd();
@@ -281,7 +281,7 @@ public class MainSceneUI : MonoBehaviour
         Application.LoadLevel("PlayMode");
 
     }
-    IEnumerator LoadInterstial()
+    IEnumerator LoadInterstitial()
     {
 
         yield return new WaitForSeconds(3.0f);
